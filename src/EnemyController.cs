@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class EnemyController : MonoBehaviour
+{
+    public void KillEnemy()
+    {
+        Destroy(gameObject);
+    }
+}
