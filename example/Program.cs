@@ -101,8 +101,6 @@ public static class Example
         Print("Barrier symbol traced", drawing);
         Play(barrier.Lifetime + Frame);
         Print(barrier.Lifetime + " s later", drawing);
-        // Its target keeps the last point hit, which the held button would trace again.
-        drawing.State = SymbolDrawing.SymbolsState.Unkwon;
         Trace(chargeDrawing, 3);
         Print("Charge symbol traced, charge " + charge.Charge, chargeDrawing);
         while (charge.gameObject.activeSelf)

@@ -74,8 +74,8 @@ public class SymbolDrawing : MonoBehaviour
         //defaults gameObject to the one hit by the ray
         if (State == SymbolsState.Drawing)
         {
-            // The ray is cast from this object's forward direction; target keeps the last thing
-            // hit when the ray misses.
+            // The ray is cast from this object's forward direction; a miss leaves no target.
+            target = null;
             if (Physics.Raycast(transform.position, transform.forward, out hit, range))
             {
                 target = hit.collider.gameObject;

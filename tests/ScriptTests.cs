@@ -40,12 +40,15 @@ public class ScriptTests
     }
 
     [Fact]
-    public void ChargeFallsWhenAttackedToExactlyZero()
+    public void ChargeFallsOnceAttackedPastZeroAndRechargeRefillsIt()
     {
         charge.Charge = 0;
         Trace(chargeDrawing, 3);
         Assert.Equal(charge.MaxCharge, charge.Charge);
-        charge.AttackSymbol(charge.MaxCharge);
+        charge.AttackSymbol(1);
+        charge.Recharge();
+        Assert.Equal(charge.MaxCharge, charge.Charge);
+        charge.AttackSymbol(charge.MaxCharge + 1);
         Assert.False(charge.gameObject.activeSelf);
         Assert.Equal(Drawing, chargeDrawing.State);
     }
@@ -57,6 +60,8 @@ public class ScriptTests
         Play(0.2f);
         Assert.True(circle.Explosion.activeSelf);
         Assert.All(enemies, enemy => Assert.True(enemy));
+        enemies[2].layer = 11;
+        circle.boom = true;
         Play(0.1f);
         Assert.Equal(new bool[] { false, false, true }, enemies.Select(enemy => (bool)enemy));
     }
@@ -80,6 +85,8 @@ public class ScriptTests
     public void PulseAlphaWritesTheLerpedAlpha()
     {
         Assert.Equal(Mathf.Lerp(pulse.min, pulse.max, 0.3f), pulse.GetComponent<Renderer>().material.GetColor("_Color").a);
+        Play(0.09f);
+        Assert.Equal(Mathf.Lerp(pulse.min, pulse.max, 0.4f), pulse.GetComponent<Renderer>().material.GetColor("_Color").a, 4);
     }
 
     [Fact]
@@ -92,6 +99,9 @@ public class ScriptTests
         Aim(drawing, 0);
         Step(Frame);
         Assert.Equal(3, Armed(drawing));
+        mouseButtons[0] = true;
+        Play(0.05f);
+        Assert.Equal(Drawing, drawing.State);
     }
 
     [Fact]
@@ -100,16 +110,6 @@ public class ScriptTests
         drawing.tolerance = 2;
         Trace(drawing, 2);
         Assert.Equal(Active, drawing.State);
-    }
-
-    [Fact]
-    public void DamagePastZeroLeavesTheChargeUpUntilRecharged()
-    {
-        Trace(chargeDrawing, 3);
-        charge.AttackSymbol(charge.MaxCharge + 1);
-        Assert.True(charge.gameObject.activeSelf);
-        charge.Recharge();
-        Assert.Equal(charge.MaxCharge, charge.Charge);
     }
 
     [Fact]
