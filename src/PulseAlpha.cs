@@ -7,6 +7,7 @@ public class PulseAlpha : MonoBehaviour
     public float max = 30f;
 
     private float progress = .3f;
+    private bool falling;
     // Start is called before the first frame update
     void Start()
     {
@@ -16,12 +17,15 @@ public class PulseAlpha : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-            // Exact float comparisons: the value changes only while it sits exactly at min or max.
-            if (thisAlpha == min)
-                thisAlpha = Mathf.Lerp(min, max, progress);
+            // The value moves progress of the way between min and max a frame, turning at each.
+            float along = (thisAlpha - min) / (max - min) + (falling ? -progress : progress);
+            if (along <= 0)
+                falling = false;
 
-            if (thisAlpha == max)
-                thisAlpha = Mathf.Lerp(max, min, progress);
+            if (along >= 1)
+                falling = true;
+
+            thisAlpha = Mathf.Lerp(min, max, along);
 
             // Alpha is written straight from thisAlpha, with min and max in the same units.
             Color Daddy = GetComponent<Renderer> ().material.GetColor("_Color");
