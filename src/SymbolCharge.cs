@@ -19,8 +19,8 @@ public class SymbolCharge : MonoBehaviour
     {
         Charge -= damage;
 
-        // Only an exact hit on zero ends the shield; damage that jumps past zero leaves it up.
-        if (Charge == 0)
+        // The shield ends once the charge reaches or passes zero.
+        if (Charge <= 0)
         {
             // Cancelled first so the timed deactivation does not run again later.
             CancelInvoke("DeactivateSymbol");
