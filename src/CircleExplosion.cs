@@ -20,10 +20,11 @@ public class CircleExplosion : MonoBehaviour   {
  		}
 	}
 
-	IEnumerator DestoryAll(){
+	IEnumerator DestoryAll(GameObject[] destroyables){
 		// Enemies are killed a quarter second after the effect starts.
 		yield return new WaitForSeconds (0.25f);
 		foreach (GameObject enemy in destroyables) {
+		if (enemy)
 		enemy.GetComponent<EnemyController>().KillEnemy();	
 		}
 }
@@ -52,7 +53,7 @@ public class CircleExplosion : MonoBehaviour   {
 				cur += 1;
 			}
 		}
-		StartCoroutine(DestoryAll());
+		StartCoroutine(DestoryAll(destroyables));
 
 	}
 }
