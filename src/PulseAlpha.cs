@@ -3,8 +3,8 @@ using UnityEngine;
 public class PulseAlpha : MonoBehaviour
 {
     public float thisAlpha;
-    public float min = 10f;
-    public float max = 30f;
+    public float min = .1f;
+    public float max = .3f;
 
     private float progress = .3f;
     private bool falling;
@@ -27,7 +27,7 @@ public class PulseAlpha : MonoBehaviour
 
             thisAlpha = Mathf.Lerp(min, max, along);
 
-            // Alpha is written straight from thisAlpha, with min and max in the same units.
+            // Alpha is written straight from thisAlpha, so min and max are from 0 to 1.
             Color Daddy = GetComponent<Renderer> ().material.GetColor("_Color");
             Daddy.a = thisAlpha;
             GetComponent<Renderer> ().material.SetColor("_Color", Daddy);
