@@ -55,6 +55,7 @@ public class SymbolDrawing : MonoBehaviour
                 SymbolBarrier.SendMessage("ActivateSymbol");
                 SymbolImage.enabled = false;
                 ActivateColliders(false);
+                TutorialAnim.SetTrigger("TutorialSuccess");
             }
         }
 
@@ -123,7 +124,6 @@ public class SymbolDrawing : MonoBehaviour
     //activates the symbol colliders
     private void ActivateColliders(bool ActiveState)
     {
-        TutorialAnim.SetTrigger("TutorialSuccess");
         foreach (Collider _Collider in _Colliders)
             {
                 _Collider.gameObject.SetActive(ActiveState);
