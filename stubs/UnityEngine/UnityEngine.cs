@@ -180,9 +180,9 @@ public class MeshRenderer : Renderer
 
 public class Animator : Behaviour
 {
-    public List<string> triggers = new List<string>();
-
-    public void SetTrigger(string name) => triggers.Add(name);
+    public void SetTrigger(string name)
+    {
+    }
 }
 
 public static class Debug
