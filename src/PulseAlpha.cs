@@ -28,8 +28,8 @@ public class PulseAlpha : MonoBehaviour
             thisAlpha = Mathf.Lerp(min, max, along);
 
             // Alpha is written straight from thisAlpha, so min and max are from 0 to 1.
-            Color Daddy = GetComponent<Renderer> ().material.GetColor("_Color");
-            Daddy.a = thisAlpha;
-            GetComponent<Renderer> ().material.SetColor("_Color", Daddy);
+            Color color = GetComponent<Renderer> ().material.GetColor("_Color");
+            color.a = thisAlpha;
+            GetComponent<Renderer> ().material.SetColor("_Color", color);
     }
 }
