@@ -20,7 +20,7 @@ public class CircleExplosion : MonoBehaviour   {
  		}
 	}
 
-	IEnumerator DestoryAll(GameObject[] destroyables){
+	IEnumerator DestroyAll(GameObject[] destroyables){
 		// Enemies are killed a quarter second after the effect starts.
 		yield return new WaitForSeconds (0.25f);
 		foreach (GameObject enemy in destroyables) {
@@ -36,9 +36,9 @@ public class CircleExplosion : MonoBehaviour   {
 		Explosion.SetActive (true);
 		boom = false;
 
-		GameObject[] temp = GameObject.FindGameObjectsWithTag ("Enemy");
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag ("Enemy");
 		int affected = 0;
-		foreach (GameObject enemy in temp) {
+		foreach (GameObject enemy in enemies) {
 			if (enemy.layer == 11) {
 				affected += 1;
 			}
@@ -47,13 +47,13 @@ public class CircleExplosion : MonoBehaviour   {
 		// fills it.
 		destroyables = new GameObject[affected];
 		int cur = 0;
-		for (int i=0; i < temp.Length; i++) {
-			if (temp[i].layer == 11){
-				destroyables[cur]=temp[i];
+		for (int i=0; i < enemies.Length; i++) {
+			if (enemies[i].layer == 11){
+				destroyables[cur]=enemies[i];
 				cur += 1;
 			}
 		}
-		StartCoroutine(DestoryAll(destroyables));
+		StartCoroutine(DestroyAll(destroyables));
 
 	}
 }
