@@ -5,7 +5,6 @@ using System.Collections.Generic;
 public class CircleExplosion : MonoBehaviour   {
 	public GameObject Explosion;
 	public bool boom;
-	private GameObject[] destroyables;
 	// Use this for initialization
 	void Start () {
 		Explosion.SetActive(false);
@@ -45,7 +44,7 @@ public class CircleExplosion : MonoBehaviour   {
 		}
 		// Two passes: the first counts layer 11 enemies so the array is sized exactly, the second
 		// fills it.
-		destroyables = new GameObject[affected];
+		GameObject[] destroyables = new GameObject[affected];
 		int cur = 0;
 		for (int i=0; i < enemies.Length; i++) {
 			if (enemies[i].layer == 11){
